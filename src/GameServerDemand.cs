@@ -10,3 +10,7 @@ public sealed record GameServerDemand(List<PlaylistDemand> Demand, List<Register
 /// Players is the count waiting in this playlist.
 /// </summary>
 public sealed record PlaylistDemand(string Playlist, int Players);
+/// <summary>
+/// One game server in the registered server list.
+/// </summary>
+public sealed record RegisteredGameServer;

@@ -14,9 +14,9 @@ namespace Maximum.Core;
 /// </summary>
 public static class NetworkInfo
 {
-    // Reads the "ip=" line of Cloudflare's trace page.
+    // Reads the "ip=" line of the trace page that TRACE_URL names, or of Cloudflare's when it is unset.
     public static async Task<string> PublicIPv4Async(CancellationToken cancel = default) =>
-        (await Http.GetStringAsync("https://1.1.1.1/cdn-cgi/trace", cancel))
+        (await Http.GetStringAsync(Environment.GetEnvironmentVariable("TRACE_URL") ?? "https://1.1.1.1/cdn-cgi/trace", cancel))
             .Split('\n')
             .FirstOrDefault(line => line.StartsWith("ip="))
             ?.Substring(3).Trim()
